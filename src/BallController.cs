@@ -60,13 +60,13 @@ public class BallController : MonoBehaviour
 			}
 			else if( temp.x < 0 && temp.y > 0 )
 			{
-				rigidbody.velocity -= Vector3.up;
-				rigidbody.velocity += Vector3.right;
+				rigidbody.velocity += Vector3.up;
+				rigidbody.velocity -= Vector3.right;
 			}
 			else if( temp.x > 0 && temp.y < 0 )
 			{
-				rigidbody.velocity += Vector3.up;
-				rigidbody.velocity -= Vector3.right;
+				rigidbody.velocity -= Vector3.up;
+				rigidbody.velocity += Vector3.right;
 			}
 			else if( temp.x < 0 && temp.y < 0 )
 			{

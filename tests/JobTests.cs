@@ -102,6 +102,18 @@ public class JobTests
 	}
 
 	[Fact]
+	public void TheBallSpeedsUpMovingUpLeftAndDownRight()
+	{
+		Rigidbody ball = Launch(2);
+		ball.velocity = new Vector3(-3, 3, 0);
+		Play("frames 1");
+		Assert.Equal(new Vector3(-4, 4, 0), ball.velocity);
+		ball.velocity = new Vector3(3, -3, 0);
+		Play("frames 1");
+		Assert.Equal(new Vector3(4, -4, 0), ball.velocity);
+	}
+
+	[Fact]
 	public void AHitInSceneTwoBreaksTheAsteroidDropsADiamondAndScores()
 	{
 		Launch(2);
