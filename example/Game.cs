@@ -24,6 +24,7 @@ public static class Game
 	{
 		string[] words = line.Split(' ', 3);
 		GameObject first = words.Length > 1 ? GameObject.FindGameObjectWithTag(words[1]) : null;
+		GameObject other = words.Length > 2 ? GameObject.FindGameObjectWithTag(words[2]) : null;
 		switch(words[0])
 		{
 			case "scene":
@@ -47,8 +48,8 @@ public static class Game
 			case "click":
 				GUI.clicked = line.Substring(6);
 				break;
-			case "collide" when first && words.Length > 2 && GameObject.FindGameObjectWithTag(words[2]):
-				first.SendMessage("OnCollisionEnter", new Collision { gameObject = GameObject.FindGameObjectWithTag(words[2]) });
+			case "collide" when first && other:
+				first.SendMessage("OnCollisionEnter", new Collision { gameObject = other });
 				break;
 			case "out" when first:
 				first.SendMessage("OnBecameInvisible");
