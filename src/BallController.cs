@@ -1,5 +1,4 @@
 using UnityEngine;
-using Boo.Lang;
 
 /// <summary>
 /// Ball behaviour per level. Scenes 2, 4 and 6 are the three levels; any other scene gets no speed

@@ -1,17 +1,9 @@
-// Stand-in for the runtimes of UnityScript (UnityScript.Lang.Array) and Boo (Boo.Lang), which no
-// registry serves: only what the scripts in src/ call.
+// Stand-in for the runtime of UnityScript (UnityScript.Lang.Array), which no registry serves: only
+// what the scripts in src/ call.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-
-namespace Boo.Lang
-{
-	// Four scripts import this namespace and use nothing of it; a namespace needs a type to be seen.
-	internal class Builtins
-	{
-	}
-}
 
 namespace UnityScript.Lang
 {
