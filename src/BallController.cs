@@ -16,7 +16,6 @@ public class BallController : MonoBehaviour
 	public GameObject smallExplosion;
 	public GameObject bigExplosion;
 
-	[System.NonSerialized]
 	public static int BigAsteroidHealth = 10;
 	//we need this variable to destroy the asteroids with one blow
 	int tempMagnitude;

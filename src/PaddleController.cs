@@ -12,11 +12,10 @@ public class PaddleController : MonoBehaviour
 	public float moveSpeed;
 	
 	//set the start time to zero.
-	public object startTime;
+	public float startTime;
 	
 	//some global variables
-	[System.NonSerialized]
-	public static int score = new int();
+	public static int score;
 	public int lives = 3;
 	
 	//to stop the paddle on borders
@@ -124,7 +123,7 @@ public class PaddleController : MonoBehaviour
 	public virtual void CheckForBall()
 	{
 		//destroy the ball and allow it after 1 second
-		if(( Time.time - (float)startTime ) > 1 && !GameObject.FindGameObjectWithTag("Ball"))
+		if(( Time.time - startTime ) > 1 && !GameObject.FindGameObjectWithTag("Ball"))
 		{
 			//if there is more then one life, allow to shoot another ball
 			if(lives > 1)
@@ -197,8 +196,7 @@ public class PaddleController : MonoBehaviour
 	public virtual void StopBorder()
 	{
 		//variable that will hold paddle position
-		System.Single MyPosition=new float();
-		MyPosition = transform.position.x;
+		float MyPosition = transform.position.x;
 		
 		//get the size of the screen
 		leftMargin = Camera.main.ScreenToWorldPoint( new Vector3(0, 0, 0 ) ).x;
@@ -207,19 +205,17 @@ public class PaddleController : MonoBehaviour
 		//check the position x of the paddles if it is in borders
 		if(MyPosition > rightMargin - renderer.bounds.size.x/2)
 		{
-			float _0 = rightMargin - renderer.bounds.size.x/2;
-			Vector3 _1 = transform.position;
-			_1.x = _0;
-			transform.position = _1;
+			Vector3 position = transform.position;
+			position.x = rightMargin - renderer.bounds.size.x/2;
+			transform.position = position;
 		}
 		
 		//same thing for the second border
 		if(MyPosition < leftMargin + renderer.bounds.size.x/2)
 		{
-			float _2 = leftMargin + renderer.bounds.size.x/2;
-			Vector3 _3 = transform.position;
-			_3.x = _2;
-			transform.position = _3;
+			Vector3 position = transform.position;
+			position.x = leftMargin + renderer.bounds.size.x/2;
+			transform.position = position;
 		}
 	}
 
