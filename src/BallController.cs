@@ -84,9 +84,8 @@ public class BallController : MonoBehaviour
 			if(Application.loadedLevel == 2)
 			{
 				//when collided with other object, instantiate a diamond
-				Rigidbody clone;
 				// The diamond drops at the asteroid's x and y, on z 8.
-				clone = (Rigidbody)Instantiate(diamond,new Vector3(otherObject.transform.position.x, otherObject.transform.position.y, 8), transform.rotation);
+				Instantiate(diamond,new Vector3(otherObject.transform.position.x, otherObject.transform.position.y, 8), transform.rotation);
 				
 				//destroy the collided asteroid
 				Destroy(otherObject.gameObject);
@@ -97,8 +96,7 @@ public class BallController : MonoBehaviour
 				paddle.SendMessage("Hit");
 				
 				//small explosion
-				GameObject explode;
-				explode = (GameObject)Instantiate(smallExplosion,transform.position, transform.rotation);
+				Instantiate(smallExplosion,transform.position, transform.rotation);
 			}
 			
 			
@@ -116,8 +114,7 @@ public class BallController : MonoBehaviour
 				{
 					//in second case we have a reward
 					//when collided with other object, instantiate a diamond
-					Rigidbody clone;
-					clone = (Rigidbody)Instantiate(diamond,new Vector3(otherObject.transform.position.x, otherObject.transform.position.y, 8), transform.rotation);
+					Instantiate(diamond,new Vector3(otherObject.transform.position.x, otherObject.transform.position.y, 8), transform.rotation);
 					
 					//destroy the collided asteroid
 					Destroy(otherObject.gameObject);
@@ -127,8 +124,7 @@ public class BallController : MonoBehaviour
 					paddle.SendMessage("Hit");
 					
 					//small explosion
-					GameObject explode;
-					explode = (GameObject)Instantiate(smallExplosion,transform.position, transform.rotation);
+					Instantiate(smallExplosion,transform.position, transform.rotation);
 				}
 			}
 			
@@ -137,9 +133,8 @@ public class BallController : MonoBehaviour
 			if(Application.loadedLevel == 6)
 			{
 				//instantiate a diamond on every hit
-				Rigidbody clone;
 				// A diamond drops on every hit, the final one included.
-				clone = (Rigidbody)Instantiate(diamond,new Vector3(otherObject.transform.position.x, otherObject.transform.position.y, 8), transform.rotation);
+				Instantiate(diamond,new Vector3(otherObject.transform.position.x, otherObject.transform.position.y, 8), transform.rotation);
 				
 				//while it se before 9th hit, keep destroying asteroids, 
 				//on 10th hit explode a big asteroid
@@ -151,8 +146,7 @@ public class BallController : MonoBehaviour
 				else
 				{
 					//big explosion
-					GameObject explode;
-					explode = (GameObject)Instantiate(bigExplosion,transform.position, transform.rotation);
+					Instantiate(bigExplosion,transform.position, transform.rotation);
 					
 					//add a point for winning the game
 					PaddleController.score++;

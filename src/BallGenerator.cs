@@ -10,8 +10,7 @@ public class BallGenerator : MonoBehaviour
 
 	public virtual void Shoot()
 	{
-		Rigidbody clone;
-		clone = (Rigidbody)Instantiate(ball, transform.position, transform.rotation);
+		Rigidbody clone = (Rigidbody)Instantiate(ball, transform.position, transform.rotation);
 		// Up and to the right, below the first level's speed, so the ball's own boost takes over.
 		clone.velocity = new Vector3(2, 2, 0);
 	}

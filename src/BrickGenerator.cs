@@ -8,8 +8,6 @@ public class BrickGenerator : MonoBehaviour
 	// Use this for initialization
 	public virtual void Start()
 	{
-		Rigidbody clone = null;
-		
 		//instync bricks from top to bottom on the screen, left to right
 		for(int i = 0; i < 8; i = i+2)
 		{
@@ -17,7 +15,7 @@ public class BrickGenerator : MonoBehaviour
 			{	
 				// Four rows at y 2, 4, 6 and 8 by seven columns at x -9 to 9 in steps of 3 make 28
 				// asteroids at z 5.
-				clone = (Rigidbody)Instantiate(brick,new Vector3(j+1, i+2, 5), Quaternion.Euler(10,70 , 0));
+				Instantiate(brick,new Vector3(j+1, i+2, 5), Quaternion.Euler(10,70 , 0));
 			}
 		}
 	}
