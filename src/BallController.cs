@@ -44,29 +44,29 @@ public class BallController : MonoBehaviour
 		}
 		
 		// Read before the boost, so the quadrant test sees the velocity this frame started with.
-		Vector3 temp = rigidbody.velocity;
+		Vector3 velocity = rigidbody.velocity;
 		
 		//this allow to destroy all asteroids with your fire ball
 		if(rigidbody.velocity.magnitude < tempMagnitude)
 		{
 			// Adds one unit per axis per frame, not scaled by deltaTime. If either component is
 			// exactly zero, no branch matches and the speed is left as it is.
-			if( temp.x > 0 && temp.y > 0 )
+			if( velocity.x > 0 && velocity.y > 0 )
 			{
 				rigidbody.velocity += Vector3.up;
 				rigidbody.velocity += Vector3.right;
 			}
-			else if( temp.x < 0 && temp.y > 0 )
+			else if( velocity.x < 0 && velocity.y > 0 )
 			{
 				rigidbody.velocity += Vector3.up;
 				rigidbody.velocity -= Vector3.right;
 			}
-			else if( temp.x > 0 && temp.y < 0 )
+			else if( velocity.x > 0 && velocity.y < 0 )
 			{
 				rigidbody.velocity -= Vector3.up;
 				rigidbody.velocity += Vector3.right;
 			}
-			else if( temp.x < 0 && temp.y < 0 )
+			else if( velocity.x < 0 && velocity.y < 0 )
 			{
 				rigidbody.velocity -= Vector3.up;
 				rigidbody.velocity -= Vector3.right;
