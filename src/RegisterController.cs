@@ -16,10 +16,8 @@ public class RegisterController : MonoBehaviour
     public void  OnGUI (){
         GUI.skin = theme;
 
-        var X=0f;
-        var Y=0f;
-        X=Camera.main.WorldToScreenPoint(new Vector3(0,0,0)).x;
-        Y=Camera.main.WorldToScreenPoint(new Vector3(0,0,0)).y;
+        var X=Camera.main.WorldToScreenPoint(new Vector3(0,0,0)).x;
+        var Y=Camera.main.WorldToScreenPoint(new Vector3(0,0,0)).y;
         GUI.Label(new Rect(X-100,Y-40,150,30),"Name:");
         pName=GUI.TextField(new Rect(X+50,Y-40,250,30),pName, 40);
         GUI.Label(new Rect(X-183,Y-10,200,30),"Surname:");
